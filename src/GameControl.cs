@@ -137,6 +137,11 @@ public class GameControl : MonoBehaviour {
 	
 	//创建一个广告
 	public void CreateAd(){
+		if(adViewObj == null){
+			adViewObj = Object.Instantiate(adView_link) as AdS;
+			adViewObj.transform.parent = transform;
+			adViewObj.Init(GameData.IAd_Unit);
+		}
 	}
 	
 	public void ShowLockView(){		
@@ -146,14 +151,23 @@ public class GameControl : MonoBehaviour {
 	
 	//显示广告
 	public void ShowAd(){
+		if(adViewObj != null){
+			adViewObj.Show();
+		}
 	}
 	
 	//隐藏广告
 	public void HideAd(){
+		if(adViewObj != null){
+			adViewObj.Hide();
+		}
 	}
 
 	//插屏广告
 	public void ShowInterstitial(){
+		if(adViewObj != null){
+			adViewObj.ShowInterstitial();
+		}
 	}
 	
 	//切换界面
@@ -259,7 +273,7 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	
-	public void GoToPage(int Page_id,Hashtable Para){
+	public void GoToPage(int Page_id,Hashtable Para = null){
 		// The current page becomes the previous one so it can be disposed after the slide.
 		PreGameView = CurGameView;
 		CurGameView = null;

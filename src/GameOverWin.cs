@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Control;
 
 
 public class GameOverWin : WindowsBase
@@ -40,19 +39,19 @@ public class GameOverWin : WindowsBase
     }
     public void MoreHandle()
     {
-        Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
+        Game.Control.Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
         GameData.ShowMoreGame();
     }
 
     public void MenuHandle()
     {
-        Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
+        Game.Control.Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
         this.Hide("menu");
     }
 
     public void ReplayHandle()
     {
-        Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
+        Game.Control.Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
         this.Hide("replay");
 
     }
@@ -71,7 +70,7 @@ public class GameOverWin : WindowsBase
     {
         Replay.gameObject.GetComponent<Collider2D>().enabled = true;
         Menu.gameObject.GetComponent<Collider2D>().enabled = true;
-        FlowAdsObject.ShowFlowAds(100, 100);
+        Game.Control.FlowAdsObject.ShowFlowAds(100, 100);
 
 
 
@@ -84,7 +83,7 @@ public class GameOverWin : WindowsBase
     /// </summary>
     public void Dispose()
     {
-        FlowAdsObject.HideFlowAds();
+        Game.Control.FlowAdsObject.HideFlowAds();
         base.Dispose();
         GameObject.Destroy(this.gameObject);
     }

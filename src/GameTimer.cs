@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GameTimer : BaseSprite {
+public class GameTimer : USprite {
 	[HideInInspector]
 	public MainPage Game;
 	public Animator Star1,Star2,Star3;

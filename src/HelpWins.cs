@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Control;
 
 
 public class HelpWins : WindowsBase
@@ -31,7 +30,7 @@ public class HelpWins : WindowsBase
         MenuButton.gameObject.GetComponent<Collider2D>().enabled = false;
         PlayButton.gameObject.GetComponent<Collider2D>().enabled = false;
         MoreButton.gameObject.GetComponent<Collider2D>().enabled = false;
-        Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
+        Game.Control.Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
         Hide("Play");
 
     }
@@ -41,7 +40,7 @@ public class HelpWins : WindowsBase
         MenuButton.gameObject.GetComponent<Collider2D>().enabled = false;
         PlayButton.gameObject.GetComponent<Collider2D>().enabled = false;
         MoreButton.gameObject.GetComponent<Collider2D>().enabled = false;
-        Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
+        Game.Control.Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
         Hide("Menu");
 
     }
@@ -51,7 +50,7 @@ public class HelpWins : WindowsBase
     /// </summary>
     public void MoreHandle()
     {
-        Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
+        Game.Control.Sound.PlaySound(GameConfig.ButtonClip, 1, 0);
         GameData.ShowMoreGame();
     }
 

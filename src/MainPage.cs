@@ -5,7 +5,7 @@ public class MainPage : PageInterface {
 
 	public GameTimer TimerObject;
 	
-	public BaseSprite EmptySprite_link;
+	public USprite EmptySprite_link;
 	
 	public Pipe Pipe_link;
 	
@@ -40,8 +40,8 @@ public class MainPage : PageInterface {
 	private ArrayList PipeAry;
 	private ArrayList MaskAry;
 	
-	private BaseSprite PipeParent;
-	private BaseSprite MaskPipeParent;
+	private USprite PipeParent;
+	private USprite MaskPipeParent;
 	
 	/// <summary>
 	/// Both flags start true, so input is blocked until the level tip closes.
@@ -137,11 +137,11 @@ public class MainPage : PageInterface {
 		holder = new ArrayList();
 		PipeAry=new ArrayList();
 		
-		PipeParent=GameObject.Instantiate (EmptySprite_link) as BaseSprite;
+		PipeParent=GameObject.Instantiate (EmptySprite_link) as USprite;
 		PipeParent.transform.parent=this.transform;
 		
 		
-		MaskPipeParent=GameObject.Instantiate (EmptySprite_link) as BaseSprite;
+		MaskPipeParent=GameObject.Instantiate (EmptySprite_link) as USprite;
 		MaskPipeParent.transform.parent=this.transform;
 		
 		// startLevel is 1-based. Level data is comma-separated integers, one per cell in row-major

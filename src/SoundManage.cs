@@ -14,7 +14,7 @@ public class SoundManage : SoundBase{
 	/// <summary>
 	/// Unknown sound ids play nothing. A wait of 0 or less skips throttling.
 	/// </summary>
-	public void PlaySound(int SoundId, float v, float wait) {
+	public void PlaySound(int SoundId, float v = 1f, float wait = 0f) {
 		switch (SoundId) {
 			case GameAudioSoundType.BUTTON_V:     //按钮声音播放
 				Play(ButtobClip, v, wait, SoundId);

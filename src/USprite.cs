@@ -199,7 +199,7 @@ public class USprite : EventDispatcher {
 	/// <summary>
 	/// Replaces any running handler; LastTime reset restarts the delay.
 	/// </summary>
-	public void onEnterFrame(string updateHandle,Hashtable updatePara)
+	public void onEnterFrame(string updateHandle,Hashtable updatePara = null)
 	{
 		LastTime=0;
 		UpdateHandle=updateHandle;

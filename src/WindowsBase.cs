@@ -41,7 +41,7 @@ public  class WindowsBase : AdapteInterface {
 		iTween.MoveFrom( transform.gameObject, iTween.Hash( "y",-GameConfig.Game_Height,"time", 0.5f, "oncomplete", "WindowsIn", "oncompletetarget", this.gameObject));
     }
     //设置开始动画之后方法
-    protected void WindowsIn() { }
+    protected virtual void WindowsIn() { }
 	/// <summary>
 	/// A null name becomes empty so WindowsOut always gets a string.
 	/// </summary>
@@ -55,7 +55,7 @@ public  class WindowsBase : AdapteInterface {
 		else if(IOType==3)
 			iTween.MoveTo( gameObject, iTween.Hash( "y",-GameConfig.Game_Height, "time", 0.8f, "delay",0.1f, "oncomplete", "WindowsOut", "oncompletetarget", gameObject,"oncompleteparams",Type));
 	}
-	protected void WindowsOut(string Type){ }
+	protected virtual void WindowsOut(string Type){ }
     public void Dispose()
     {
         // Only pool ids go back, and only once, so a double Dispose cannot duplicate one.
