@@ -80,7 +80,7 @@ public static class Program {
 			if(!go.activeInHierarchy || (!drawn && go.GetComponent<Collider2D>() == null)) continue;
 			if(cam != null){
 				Vector3 c = cam.transform.position, p = go.transform.position;
-				if(Math.Abs(p.x - c.x) > cam.orthographicSize * cam.aspect + 0.5f || Math.Abs(p.y - c.y) > cam.orthographicSize + 0.5f) continue;
+				if(Math.Abs(p.x - c.x) > cam.orthographicSize * cam.aspect || Math.Abs(p.y - c.y) > cam.orthographicSize) continue;
 			}
 			shown.Add(go);
 		}

@@ -1,20 +1,21 @@
-// A plain stand-in for the ad service's view: no ad is fetched or drawn, each request is logged.
+// A plain stand-in for the ad service's view: no ad is fetched or drawn; the view is on screen while
+// shown, and each request is logged.
 using UnityEngine;
 
 public class AdS : MonoBehaviour {
 	private string unitId;
-	private bool shown;
 
 	public void Init(string unitId){
 		this.unitId = unitId;
+		gameObject.SetActive(false);
 		print("[ads] banner created for " + unitId);
 	}
 	public void Show(){
-		shown = true;
+		gameObject.SetActive(true);
 		print("[ads] banner shown");
 	}
 	public void Hide(){
-		shown = false;
+		gameObject.SetActive(false);
 		print("[ads] banner hidden");
 	}
 	public void ShowInterstitial(){
