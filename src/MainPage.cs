@@ -334,7 +334,7 @@ public class MainPage : PageInterface {
 		// 0, so the walk fails.
 		int index=s_x+s_y*row_num;
 		int dir=0;
-		if(index>=row_num*col_num||index<0){
+		if(s_x<0||s_x>=row_num||index>=row_num*col_num||index<0){
 			pipe=null;
 		}else{
 			type=(int)holder[index];
