@@ -54,12 +54,10 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour, IComponentCopy {
 		public AudioClip clip;
 		public bool mute;
-		public bool isPlaying;
 		public void Play(){
-			isPlaying = true;
 			Debug.Log("[audio] " + gameObject.name + " plays " + (clip == null ? "nothing" : clip.name) + (mute ? " (muted)" : ""));
 		}
-		public void Stop(){ isPlaying = false; }
+		public void Stop(){ }
 		public void PlayOneShot(AudioClip clip, float volume){
 			Debug.Log("[audio] " + gameObject.name + " plays " + (clip == null ? "nothing" : clip.name) + (mute ? " (muted)" : ""));
 		}

@@ -30,7 +30,6 @@ namespace UnityEngine {
 		public static void Step(){
 			Frame++;
 			Time.time = (float)(Frame * (double)FrameStep);
-			Time.deltaTime = FrameStep;
 			foreach(MonoBehaviour b in Behaviours()){
 				if(!b.started && Runs(b)){
 					b.started = true;

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3(float x, float y, float z){ this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y){ this.x = x; this.y = y; this.z = 0; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b){ return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -40,13 +39,10 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float PI = (float)Math.PI;
 		public static float Floor(float f){ return (float)Math.Floor(f); }
 		public static int FloorToInt(float f){ return (int)Math.Floor(f); }
 		public static float Ceil(float f){ return (float)Math.Ceiling(f); }
 		public static float Pow(float f, float p){ return (float)Math.Pow(f, p); }
-		public static float Sin(float f){ return (float)Math.Sin(f); }
-		public static float Abs(float f){ return Math.Abs(f); }
 		public static float Clamp01(float f){ return f < 0 ? 0 : (f > 1 ? 1 : f); }
 		public static float Lerp(float a, float b, float t){ return a + (b - a) * Clamp01(t); }
 	}

@@ -40,7 +40,6 @@ namespace UnityEngine {
 			}
 		}
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 		// A failed load gives a blank texture, as the engine gives a placeholder one.
 		public Texture2D texture { get { return error == null && data.Length > 0 ? new Texture2D(data) : new Texture2D(); } }
 	}

@@ -143,7 +143,6 @@ namespace UnityEngine {
 			get { return _parent == null ? localEulerAngles : Wrap(_parent.eulerAngles + localEulerAngles); }
 			set { localEulerAngles = Wrap(_parent == null ? value : value - _parent.eulerAngles); }
 		}
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index){ return children[index]; }
 		public void Rotate(float x, float y, float z){ localEulerAngles = Wrap(localEulerAngles + new Vector3(x, y, z)); }
 		public IEnumerator GetEnumerator(){ return new List<Transform>(children).GetEnumerator(); }

@@ -19,7 +19,6 @@ namespace UnityEngine {
 			if(typeof(T) == typeof(string) && methodName == "getPackageName") return (T)(object)PackageName;
 			return default(T);
 		}
-		public void CallStatic(string methodName, params object[] args){ Call(methodName, args); }
 		public T GetStatic<T>(string fieldName){
 			Debug.Log("[android] " + className + "." + fieldName);
 			if(typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);

@@ -7,7 +7,6 @@ using System.Text.Json;
 namespace UnityEngine {
 	public static class Time {
 		public static float time;
-		public static float deltaTime;
 	}
 
 	public static class Screen {
@@ -15,7 +14,7 @@ namespace UnityEngine {
 		public static int height = 800;
 	}
 
-	public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer, LinuxPlayer }
+	public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer }
 
 	public static class Application {
 		public static RuntimePlatform platform = RuntimePlatform.Android;
