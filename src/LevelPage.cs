@@ -116,6 +116,7 @@ public class LevelPage : PageInterface {
 	/// the slide ends.
 	/// </summary>
 	void flipPage(string type){
+		flipReady = false;
 		beforepageObject = curentpageObject;
 		curentpageObject = null;
 		BeforeSelectObj_ary = SelectObj_ary;

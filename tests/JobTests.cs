@@ -77,6 +77,8 @@ public class JobTests {
 		List<Seen> second = Shown.Last(player.Run("wait 1", "tap Play", "wait 1", "tap Next", "wait 1", "look"));
 		Assert.Contains(second, s => s.Name == "PageLock");
 		Assert.Contains(second, s => s.Name == "Prev" && s.Tap);
+		// A second Next while the page still slides is ignored.
+		Assert.Equal(second, Shown.Last(player.Run("wait 1", "tap Play", "wait 1", "tap Next", "wait 0.2", "tap Next", "wait 1.5", "look")));
 		string back = player.Run("wait 1", "tap Play", "wait 1", "tap Next", "wait 1", "tap Prev", "wait 1", "look", "tap Menu", "wait 1.5", "look");
 		Assert.DoesNotContain(Shown.Last(back.Substring(0, back.LastIndexOf("look:"))), s => s.Name == "PageLock");
 		Assert.True(Shown.Shows(back, "Play"));
