@@ -407,17 +407,17 @@ public class GameData : MonoBehaviour {
 
 		HintArr=new System.Collections.ArrayList();
 
-		// 2 marks a hint not yet shown. The saved string is applied only when it has more fields
-		// than cmaxLevel.
+		// 2 marks a hint not yet shown. A saved string of at least cmaxHint fields gives the first
+		// cmaxHint entries.
 		for(int i=0;i<cmaxHint;i++)
 			HintArr.Add(2);
 		if(HintTmp!=null){
 			
 			string[] strTmpAry;
 			strTmpAry=HintTmp.Split('|');
-			if(strTmpAry.Length > cmaxLevel)
+			if(strTmpAry.Length >= cmaxHint && !HintTmp.Equals(string.Empty))
 			{
-				for(int i=0;i<strTmpAry.Length;i++)
+				for(int i=0;i<cmaxHint;i++)
 					HintArr[i]=int.Parse(strTmpAry[i]);
 			}
 			
@@ -779,7 +779,8 @@ public class GameData : MonoBehaviour {
 		
 		
 		// Sends the full star and score strings, '|' separated, one field per level.
-		GameInterface.SaveLeveStarAndScore(1,str,str2);
+		if(GameInterface != null)
+			GameInterface.SaveLeveStarAndScore(1,str,str2);
 	}
 
 	public static int getScoreOflevel(int lev){
