@@ -29,7 +29,7 @@ public class UHttp : EventDispatcher
 		{
 			if(Type==image)
 			{
-				if(CheckLocalImage(FileName)) StartCoroutine(ReadLocalImage(FileName));
+				if(CheckLocalImage(GetFileName(FileName,2))) StartCoroutine(ReadLocalImage(GetFileName(FileName,2)));
 				else StartCoroutine(ReadWebImage(Path, FileName));
 			}
 		}else
@@ -72,9 +72,9 @@ public class UHttp : EventDispatcher
 		byte[] pngData=www.texture.EncodeToPNG();
 		if(www.error == null&&www.progress>=1f)
 		{
-			// The cache file is named by FileName as given, so a full URL passed as the name
-			// becomes part of the local path.
-			SaveImageToLocal(FileName,pngData);
+			// The cache file is named by the last path segment of FileName, so a full URL passed as
+			// the name is cached as its file name.
+			SaveImageToLocal(GetFileName(FileName,2),pngData);
 			texture =www.texture; 
 			dispatch(EVENT_HTTP_LOCDCOMPLTE);
 		}else{
@@ -168,7 +168,8 @@ public class UHttp : EventDispatcher
 	{
 		// Resources.Load takes a path without extension, so "a/b.png" is loaded as "a/b".
 		texture= Resources.Load(GetFileName(Url,1)) as Texture;
-		dispatch(EVENT_HTTP_LOCDCOMPLTE);
+		if(texture!=null) dispatch(EVENT_HTTP_LOCDCOMPLTE);
+		else dispatch(EVENT_HTTP_ERROR);
 	}
 	public Texture GetTexture()
 	{
