@@ -46,12 +46,10 @@ public class SoundBase : USprite {
 			// enumerating a Hashtable would throw.
 			foreach (DictionaryEntry tem in WaitHash) {
 				SoundUO temp_o = (SoundUO) WaitHash[tem.Key];
-				if (temp_o.lastTime!= 0) {
-					float current_t = Time.time;
-					if (current_t - temp_o.lastTime> temp_o.waitTime) {
-						WaitHash.Remove(tem.Key);
-						break;
-					}
+				float current_t = Time.time;
+				if (current_t - temp_o.lastTime> temp_o.waitTime) {
+					WaitHash.Remove(tem.Key);
+					break;
 				}
 			}
 		} else {
