@@ -784,13 +784,11 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static int getScoreOflevel(int lev){
-		int strNum=(int)levelScoreAry[lev-1];
-		return strNum;
+		return (int)levelScoreAry[lev-1];
 	}
 
 	public static int getStarOfLevel(int lev){
-		int sco = (int)levelStarAry[lev-1];  
-		return sco;
+		return (int)levelStarAry[lev-1];
 	}
 
 	/// <summary>
