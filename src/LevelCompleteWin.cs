@@ -67,8 +67,8 @@ public class LevelCompleteWin : WindowsBase {
 		// tstar+1. With stars=2 it animates stars 1 and 2, then the call with 3 falls through to
 		// showInfoComplete. Zero stars goes straight there.
 		if(this.stars>=tstar&&tstar<=3){
-			// Star sounds are indexed from 4, so stars 1..3 play clips 4, 5, 6.
-			this.Game.Control.Sound.PlaySound (tstar - 1 + 4);
+			// Stars 1..3 play the clips from Star1Clip on.
+			this.Game.Control.Sound.PlaySound (GameConfig.Star1Clip + tstar - 1);
 			
 			
 			
