@@ -11,7 +11,6 @@ public class MaskPipe : USprite
 	public MainPage Game;
 	protected float xx = 0;
 	protected float yy = 0;
-	private float RTime = 10f; //流程动画所用的时间
 	private float RMTime = 0.4f;
 	private float tmp_time = 0;
 	
@@ -214,8 +213,7 @@ public class MaskPipe : USprite
 	
 	/// <summary>
 	/// This runs once per frame and turns by cha_Angles (6 degrees) each frame, so it is frame-rate
-	/// bound. It reaches end_Angles (90) after 15 frames whatever the elapsed time. FrameSpeed and
-	/// New_Angles are computed but never used.
+	/// bound. It reaches end_Angles (90) after 15 frames whatever the elapsed time.
 	/// </summary>
 	public void Update1()
 	{
@@ -226,11 +224,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -261,11 +255,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -292,11 +282,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -323,11 +309,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -354,11 +336,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -385,11 +363,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -416,11 +390,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
@@ -447,11 +417,7 @@ public class MaskPipe : USprite
 			tmp_time = Time.time;
 			return;
 		}
-		float tmpnow = Time.time;
-		float cha = tmpnow-tmp_time;
 		cur_Angles = cur_Angles + cha_Angles;
-		float FrameSpeed = cha/RTime;
-		float New_Angles = cur_Angles+cha_Angles*FrameSpeed;
 		for(int i=0; i<clockwise.Length; i++) 
 		{
 			Transform clock_trans = clockwise[i];
