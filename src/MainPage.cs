@@ -229,11 +229,10 @@ public class MainPage : PageInterface {
 	}
 	
 	/// <summary>
-	/// i mirrors k, so PipeAry keeps one slot per cell, with null for empty cells. CheckPathPipe
-	/// indexes it as s_x + s_y*row_num.
+	/// PipeAry keeps one slot per cell, with null for empty cells. CheckPathPipe indexes it as
+	/// s_x + s_y*row_num.
 	/// </summary>
 	private void displaypipes(){
-		int i=0;
 		int _num = row_num * col_num;
 		for(int k=0;k<_num;k++){
 			int type=(int)holder[k];
@@ -245,14 +244,13 @@ public class MainPage : PageInterface {
 				pipe.init();
 				// Cells are laid out in rows of row_num (6). With 54 cells, index 13 sits at row
 				// 2, column 1, which gives position (120, 266).
-				int row = Mathf.FloorToInt(i/row_num);
-				int column = i - row*row_num;
+				int row = Mathf.FloorToInt(k/row_num);
+				int column = k - row*row_num;
 				pipe.SetFlashPostion(off_x+column*Pipe_width,off_y+row*Pipe_width);
 				PipeAry.Add(pipe);
 			} else{
 				PipeAry.Add(null);
 			}
-			i=i+1;
 			
 		}
 	}
