@@ -73,7 +73,6 @@ public class publicMethods {
 		System.DateTime dt = System.DateTime.Now;
 		// Not a real Unix time: the day of month and year are ignored and every month counts as 30
 		// days, so 10:00:05 in month 3 gives 5+0+36000+7776000=7812005.
-		int UnixTime = dt.Second+dt.Minute*60+dt.Hour*3600+dt.Month*30*24*3600;
-		return UnixTime;
+		return dt.Second+dt.Minute*60+dt.Hour*3600+dt.Month*30*24*3600;
 	}
 }
