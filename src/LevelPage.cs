@@ -60,8 +60,6 @@ public class LevelPage : PageInterface {
 	
 	// Use this for initialization
 	void Start () {
-		if(GameData.IsDebug){
-		}
 		flipPrev.addEventListener(UEvent.EVENT_MOUSE_UP,PrevPageHandle);
 		flipNext.addEventListener(UEvent.EVENT_MOUSE_UP,NextPageHandle);
 		MenuButton.addEventListener(UEvent.EVENT_MOUSE_UP,BackMenuHandle);
@@ -140,8 +138,6 @@ public class LevelPage : PageInterface {
 		map_id = int.Parse(mapTmp[0]);
 		start_id = int.Parse(mapTmp[1]);
 		end_id = int.Parse(mapTmp[2]);
-		if(GameData.IsDebug){
-		}
 		// Flip buttons are shown only where a neighbouring page exists: none before level 1, none
 		// after total_level.
 		prevEnable = (start_id>1)?true:false;
@@ -310,7 +306,7 @@ public class LevelPage : PageInterface {
 		for(int i=0;i<mapTotal;i++){
 			ArrayList tmpAry = LevelConfig.map[i] as ArrayList;
 			StartLevelID = EndLevelID + 1;
-			EndLevelID = StartLevelID + tmpAry.Count - 1;;
+			EndLevelID = StartLevelID + tmpAry.Count - 1;
 			if(level>=StartLevelID && level<=EndLevelID){
 				map_id = i;
 				break;
