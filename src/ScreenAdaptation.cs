@@ -52,7 +52,7 @@ public class ScreenAdaptation : AdapteInterface {
 				// / 2 / 100 = 0.25 units.
 				h = width / maxRatio;
 			}else{
-				h = (float)Screen.height *((float)width / (float)Screen.width);
+				h = (float)Screen.height *(width / (float)Screen.width);
 			}
 			
 			// 100 pixels per world unit; orthographicSize is half the visible height.
