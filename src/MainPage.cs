@@ -325,7 +325,7 @@ public class MainPage : PageInterface {
 	private void CheckPathPipe(){
 		
 		checkNext=false;
-		int b=1;
+		int blocked=1;
 		int type=0;
 		Pipe pipe=null;
 		// Index of the current cell. If s_x or s_y leaves the grid, pipe stays null and type stays
@@ -344,20 +344,20 @@ public class MainPage : PageInterface {
 		
 		
 		// flow 1 to 4 is the incoming direction. Each pipe type and rotation either moves the
-		// water to a neighbouring cell with a new flow, or leaves b=1, which ends the walk as a
-		// failure.
+		// water to a neighbouring cell with a new flow, or leaves blocked=1, which ends the walk
+		// as a failure.
 		if(pipe!=null){
 			if(flow==1){
 				if(type==1){
 					
 					if(dir==3){
 						flow=2;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x+=1;
 					}else if(dir==4){
 						flow=4;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x-=1;
 					}
@@ -367,7 +367,7 @@ public class MainPage : PageInterface {
 				if(type==2){
 					if(dir==2||dir==4){
 						flow=1;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y-=1;
 					}
@@ -377,12 +377,12 @@ public class MainPage : PageInterface {
 				if(type==3){
 					if(dir==1||dir==3){
 						flow=2;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x+=1;
 					}else if (dir==2||dir==4){
 						flow=4;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x-=1;
 					}
@@ -390,7 +390,7 @@ public class MainPage : PageInterface {
 						
 				if(type==4){
 					flow=1;
-					b=0;
+					blocked=0;
 					thatsright(type,dir);
 					s_y-=1;
 				}
@@ -400,12 +400,12 @@ public class MainPage : PageInterface {
 				if(type==1){
 					if(dir==1){
 						flow=1;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y-=1;
 					}else if(dir==4){
 						flow=3;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y+=1;
 					}
@@ -414,7 +414,7 @@ public class MainPage : PageInterface {
 				if(type==2){
 					if(dir==1||dir==3){
 						flow=2;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x+=1;
 					}	
@@ -423,12 +423,12 @@ public class MainPage : PageInterface {
 				if(type==3){
 					if(dir==1||dir==3){
 						flow=1;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y-=1;
 					}else if(dir==2||dir==4){
 						flow=3;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y+=1;
 					}
@@ -436,7 +436,7 @@ public class MainPage : PageInterface {
 						
 				if(type==4){
 					flow=2;
-					b=0;
+					blocked=0;
 					thatsright(type,dir);
 					s_x+=1;
 				}	
@@ -445,12 +445,12 @@ public class MainPage : PageInterface {
 				if(type==1){
 					if(dir==1){
 						flow=4;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x-=1;
 					}else if(dir==2){
 						flow=2;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x+=1;
 					}
@@ -459,7 +459,7 @@ public class MainPage : PageInterface {
 				if(type==2){
 					if(dir==2||dir==4){
 						flow=3;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y+=1;
 					}
@@ -468,12 +468,12 @@ public class MainPage : PageInterface {
 				if(type==3){
 					if(dir==1||dir==3){
 						flow=4;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x-=1;
 					}else if(dir==2||dir==4){
 						flow=2;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x+=1;
 					}
@@ -481,7 +481,7 @@ public class MainPage : PageInterface {
 						
 				if(type==4){
 					flow=3;
-					b=0;
+					blocked=0;
 					thatsright(type,dir);
 					s_y+=1;
 				}
@@ -490,12 +490,12 @@ public class MainPage : PageInterface {
 				if(type==1){
 					if(dir==2){
 						flow=1;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y-=1;
 					}else if(dir==3){
 						flow=3;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y+=1;
 					}
@@ -504,7 +504,7 @@ public class MainPage : PageInterface {
 				if(type==2){
 					if(dir==1||dir==3){
 						flow=4;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_x-=1;
 					}
@@ -513,12 +513,12 @@ public class MainPage : PageInterface {
 				if(type==3){
 					if(dir==1||dir==3){
 						flow=3;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y+=1;
 					}else if(dir==2||dir==4){
 						flow=1;
-						b=0;
+						blocked=0;
 						thatsright(type,dir);
 						s_y-=1;
 					}
@@ -526,21 +526,21 @@ public class MainPage : PageInterface {
 						
 				if(type==4){
 					flow=4;
-					b=0;
+					blocked=0;
 					thatsright(type,dir);
 					s_x-=1;
 				}
 						
 			}
 		}else{
-			b=1;
+			blocked=1;
 		}
 		// Cell type 5 is the goal. It is tested even when the cell has no Pipe object.
 		if(type==5){
-			b=0;
+			blocked=0;
 			LevelComplete();
 		}else{
-			if(b>0){
+			if(blocked>0){
 				PathErrorHandle();
 			}else{
 				// With a pipe, the next step waits for the mask animation, via thatsrightEnd.
