@@ -181,8 +181,8 @@ public class USprite : EventDispatcher {
 		{
 			LastTime = Time.time;
 		}
-		float TimesTime = Time.time;
-		if (TimesTime - LastTime >= DalayTime) 
+		float now = Time.time;
+		if (now - LastTime >= DalayTime) 
 		{
 			LastTime = Time.time;
 			// A "target" entry routes the callback to that page instead of this object; the whole
