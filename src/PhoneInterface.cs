@@ -194,20 +194,20 @@ public class PhoneInterface : EventDispatcher {
 				}
 				break;
 			case "TuiIcon":
-				string tuiRateIcon = (string)data["TuiIcon"];
-				if(GameData.tujian_icon != tuiRateIcon){
-					GameData.tujian_icon = tuiRateIcon;
+				string tuiIcon = (string)data["TuiIcon"];
+				if(GameData.tujian_icon != tuiIcon){
+					GameData.tujian_icon = tuiIcon;
 					GameData.SaveStringPrefs("tujian_icon"  , GameData.tujian_icon);
 				}
 				break;
 			case "TuiAppId":
-				string tuiRateAppId = (string)data["TuiAppId"];
-				if(GameData.tujian_appId != tuiRateAppId){
+				string tuiAppId = (string)data["TuiAppId"];
+				if(GameData.tujian_appId != tuiAppId){
 					// Resets the per-app counter stored under the old app id before the id is
 					// replaced, then resets the pop counter, so the new target starts fresh.
 					GameData.SaveIntPrefs(GameData.tujian_appId + "_tui" , 0);
 					GameData.SaveIntPrefs("LastPopTuiTimes" , 0);
-					GameData.tujian_appId = tuiRateAppId;
+					GameData.tujian_appId = tuiAppId;
 					GameData.SaveStringPrefs("tujian_appId" ,GameData.tujian_appId);
 				}
 				break;
