@@ -162,14 +162,14 @@ public class GameTimer : USprite {
 	/// <summary>
 	/// The added time is capped at allTime, so this call cannot push the ratio above 1.
 	/// </summary>
-	public void addTime(float ary){
-		this._timer+=ary;
+	public void addTime(float time){
+		this._timer+=time;
 		if(this._timer>this.allTime){
 			this._timer=this.allTime;
 		}
 	}
-	public void subTime(float ary){
-		this._timer-=ary;
+	public void subTime(float time){
+		this._timer-=time;
 		if(this._timer<0){
 			this._timer=0;
 		}
