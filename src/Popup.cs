@@ -44,7 +44,6 @@ public class Popup : WindowsBase {
 			{
 				wintopMess wintopMess=Instantiate(wintopMess_link) as wintopMess;
 				wintopMess.transform.parent=transform;
-				wintopMess.transform.parent=transform;
 				wintopMess.transform.position=new Vector3(transform.parent.position.x, transform.parent.position.y-init_y/100, transform.parent.position.z);
 				init_y=init_y+wintopMess.height;
 				Hashtable para =new Hashtable();
